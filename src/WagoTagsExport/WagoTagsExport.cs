@@ -46,7 +46,10 @@ namespace WagoTagsExport
 		
 		public bool IsIOAdress(WagoPlcType PlcType)
 		{
-			
+			IOType ioType = IOType.DigitalOut;
+			if (GetModbusOffset(PlcType, ref ioType) == -1) return false;
+			if (MemoryArea == 'I') return (ioType == IOType.DigitalIn) || (ioType == IOType.AnalogIn);
+			if (MemoryArea == 'Q') return (ioType == IOType.DigitalOut) || (ioType == IOType.AnalogOut);
 			return false;
 		}
 		
@@ -80,13 +83,13 @@ namespace WagoTagsExport
 		  			BaseOffset = Convert.ToInt16(address);
 		  			break;
 		  	case 'B':
-		  			BaseOffset = Convert.ToInt16(address) * 2;
+		  			BaseOffset = Convert.ToInt16(address) / 2;
 		  			break;
 		  	case 'W':
 		  			BaseOffset = Convert.ToInt16(address);
 		  			break;
 		  	case 'D':
-		  			BaseOffset = Convert.ToInt16(address) / 2;
+		  			BaseOffset = Convert.ToInt16(address) * 2;
 		  			break;
 		  }
 		  
@@ -454,7 +457,8 @@ namespace WagoTagsExport
 					
 					if ((closingTagPos == -1) || (closingTagPos > openingTagPos))
 					{
-						if (CommentLevel==0)
+						CommentLevel++;
+						if (CommentLevel==1)
 						{
 						
 							Line = Line.Substring(0,openingTagPos) + RemoveLineComments(Line.Substring(openingTagPos+2),ref CommentLevel);
@@ -463,7 +467,6 @@ namespace WagoTagsExport
 						{
 							Line = RemoveLineComments(Line.Substring(openingTagPos+2),ref CommentLevel);
 						}
-						CommentLevel++;
 					}
 				}
 				
@@ -567,7 +570,7 @@ namespace WagoTagsExport
 					if (pos!=-1)
 					{
 						iecaddress = name.Substring(pos,name.Length-pos); //Get the IEC address
-						pos = name.IndexOf("AT"); //Get rid of the " AT % I/O IEC" substring
+						pos = name.LastIndexOf("AT"); //Get rid of the " AT % I/O IEC" substring
 						name = name.Substring(0,pos);
 						name = name.Trim(); //trim spaces
 						t = new Tag(name,vartype,iecaddress);

@@ -99,5 +99,59 @@ namespace WagoTagsExport.Tests
 				"Text,,WordAddress,PLC1,412309,,",
 				"Remote,,WordAddress,PLC1,301001,," }, File.ReadAllLines(file + ".csv").Skip(5));
 		}
+
+		static string Mapping(WagoPlcType family, params string[] addresses)
+		{
+			string exp = string.Concat(addresses.Select(a => "V AT " + a + " : WORD;\r\n"));
+			IOType io = IOType.DigitalOut;
+			return string.Join(" ", Load(exp, family).Tags.Cast<Tag>().Select(t =>
+			{
+				int offset = t.GetModbusOffset(family, ref io);
+				return t.IecAddr + "=" + (offset < 0 ? "-1" : offset + ":" + io);
+			}));
+		}
+
+		[Fact]
+		public void GetModbusOffset_MapsEachAreaAndSizePerFamily()
+		{
+			Assert.Equal("%IX0.1=1:DigitalIn %IX256.0=8192:DigitalOut %QX0.3=515:DigitalOut %QX256.0=4096:DigitalIn %MX1.2=12306:DigitalOut " +
+				"%IB1=0:AnalogIn %QB3=513:AnalogOut %IW300=812:AnalogOut %QW256=256:AnalogIn %QD1=514:AnalogOut %MD1=12290:AnalogOut",
+				Mapping(WagoPlcType.G2, "%IX0.1", "%IX256.0", "%QX0.3", "%QX256.0", "%MX1.2", "%IB1", "%QB3", "%IW300", "%QW256", "%QD1", "%MD1"));
+			Assert.Equal("%IX0.1=-1 %IX1000.1=1:DigitalOut %QX1001.0=6160:DigitalIn %MX1.2=12306:DigitalOut " +
+				"%IW1000=0:AnalogOut %QW1000=1000:AnalogIn %QW256=-1 %QD1000=-1 %MD1=12290:AnalogOut",
+				Mapping(WagoPlcType.PFC, "%IX0.1", "%IX1000.1", "%QX1001.0", "%MX1.2", "%IW1000", "%QW1000", "%QW256", "%QD1000", "%MD1"));
+		}
+
+		[Fact]
+		public void ExportEsaCrew_ReadsIOBitsAsInputsAndCoilsButFieldbusBitsTheOtherWay()
+		{
+			string file = TempFile("tags");
+			string exp = "In1 AT %IX0.0 : BOOL;\r\nOut1 AT %QX0.0 : BOOL;\r\nFbIn AT %IX256.0 : BOOL;\r\nFbOut AT %QX256.0 : BOOL;\r\n";
+			Load(exp, WagoPlcType.G2).ExportEsaCrew(file, "PLC", "Wago");
+
+			using (ExcelPackage p = new ExcelPackage(new FileInfo(file + ".xlsx")))
+			{
+				ExcelWorksheet ws = p.Workbook.Worksheets[1];
+				Assert.Equal(new[] {
+					"FC 02 (read input status) Address=00",
+					"FC 01-05 (read/write coil) Address=02 00",
+					"FC 01-05 (read/write coil) Address=20 00",
+					"FC 02 (read input status) Address=10 00" },
+					Enumerable.Range(12, 4).Select(r => ws.Cells[r, 9].Text + " " + ws.Cells[r, 11].Text));
+			}
+		}
+
+		[Fact]
+		public void LoadExpFile_KeepsNamesHoldingAtAndSkipsComments()
+		{
+			WagoTags tags = Load(
+				"STATUS AT %IW0 : WORD;\r\n" +
+				"(* Pump AT %QX0.3 : BOOL;\r\n" +
+				" Fan AT %QX0.4 : BOOL; *)\r\n" +
+				"(* a (* b *) c *) Level AT %IW1 : WORD;\r\n" +
+				"(* Old AT %IW2 : WORD; *) DATA AT %IW3 : WORD;\r\n", WagoPlcType.G2);
+
+			Assert.Equal(new[] { "STATUS", "Level", "DATA" }, tags.Tags.Cast<Tag>().Select(t => t.Name));
+		}
 	}
 }
