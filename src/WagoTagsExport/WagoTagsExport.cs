@@ -247,6 +247,9 @@ namespace WagoTagsExport
 		public void Convert(Tag tag,WagoPlcType PlcModel )
 		{
 			int mbaddress;
+			
+			_tagType = "";
+			_dataType = "";
 					
 			if (tag.Type == "BOOL")
 			{
@@ -713,10 +716,14 @@ namespace WagoTagsExport
 				{
 				File.WriteAllBytes(path, output);
 				}
-				catch (System.InvalidCastException)
+				catch (IOException)
 				{
 					lineCount = -1;
 					
+				}
+				catch (System.UnauthorizedAccessException)
+				{
+					lineCount = -1;
 				}
 				
 				return lineCount;
@@ -783,6 +790,14 @@ namespace WagoTagsExport
 		  {
 		    RetVal = -1;
 
+		  }
+		  catch(IOException)
+		  {
+		    RetVal = -1;
+		  }
+		  catch(System.UnauthorizedAccessException)
+		  {
+		    RetVal = -1;
 		  }
 		  finally
 		  {

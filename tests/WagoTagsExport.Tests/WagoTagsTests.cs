@@ -53,7 +53,9 @@ namespace WagoTagsExport.Tests
 		public void ExportEsaCrew_WritesTagRows()
 		{
 			string file = TempFile("tags");
-			Assert.Equal(5, Load(Exp, WagoPlcType.G2).ExportEsaCrew(file, "PLC", "Wago"));
+			WagoTags tags = Load(Exp.Replace("END_VAR", "\tDelay AT %MW40 : TIME;\r\nEND_VAR"), WagoPlcType.G2);
+			Assert.Equal(6, tags.ExportEsaCrew(file, "PLC", "Wago"));
+			Assert.Equal(-1, tags.ExportEsaCrew(Path.Combine(file, "tags"), "PLC", "Wago"));
 
 			using (ExcelPackage p = new ExcelPackage(new FileInfo(file + ".xlsx")))
 			{
@@ -68,7 +70,8 @@ namespace WagoTagsExport.Tests
 				Assert.Equal(new[] { "Values", "Wago", "UI(10)", "PLC", registers, "Word", "Address=30 0A" }, Row(14));
 				Assert.Equal(new[] { "Text", "Wago", "STRING(20,1)", "PLC", registers, "String (Ansi)", "Address=30 14" }, Row(15));
 				Assert.Equal(new[] { "Remote", "Wago", "UI", "PLC", registers, "Word", "Address=03 E8" }, Row(16));
-				Assert.Equal("", ws.Cells[17, 1].Text);
+				Assert.Equal(new[] { "Delay", "Wago", "", "PLC", registers, "", "Address=30 28" }, Row(17));
+				Assert.Equal("", ws.Cells[18, 1].Text);
 			}
 		}
 
@@ -77,6 +80,7 @@ namespace WagoTagsExport.Tests
 		{
 			string file = TempFile("tags");
 			Assert.Equal(5, Load(Exp, WagoPlcType.G2).ExportProfaceCSV(file, "PLC1"));
+			Assert.Equal(-1, Load(Exp, WagoPlcType.G2).ExportProfaceCSV(Path.Combine(file, "tags"), "PLC1"));
 
 			string[] lines = File.ReadAllLines(file + ".csv");
 			Assert.Equal("\"GP-Pro EX\"", lines[0]);
