@@ -79,8 +79,9 @@ namespace WagoTagsExport.Tests
 		public void ExportProfaceCSV_WritesTagLines()
 		{
 			string file = TempFile("tags");
-			Assert.Equal(5, Load(Exp, WagoPlcType.G2).ExportProfaceCSV(file, "PLC1"));
-			Assert.Equal(-1, Load(Exp, WagoPlcType.G2).ExportProfaceCSV(Path.Combine(file, "tags"), "PLC1"));
+			WagoTags tags = Load(Exp, WagoPlcType.G2);
+			Assert.Equal(5, tags.ExportProfaceCSV(file, "PLC1"));
+			Assert.Equal(-1, tags.ExportProfaceCSV(Path.Combine(file, "tags"), "PLC1"));
 
 			string[] lines = File.ReadAllLines(file + ".csv");
 			Assert.Equal("\"GP-Pro EX\"", lines[0]);
