@@ -675,7 +675,7 @@ namespace WagoTagsExport
 				p.Workbook.Worksheets.Add("Thresholds");
 				p.Workbook.Worksheets.Add("Indexes");
 				
-            //Write the format version to cell OBBELOR
+            //Write the format version to cell A2
 				ExcelWorksheet ws = p.Workbook.Worksheets[1];
 				ws.Name = "Tags";
 				ws.Cells[2,1].Value = "1.0.1";
