@@ -746,7 +746,7 @@ namespace WagoTagsExport
 		    
 		    CsvHeader ="\"Name\",\"Index\",\"Type\",\"Internal/External\",\"Address\",\"Keep\",\"Comment\"";
 		    sw.WriteLine(CsvHeader);
-		    IOType MemoryArea = IOType.DigitalOut;
+		    IOType ioType = IOType.DigitalOut;
 		    string Index = "";
 		    string Type = "WordAddress";
 		    string Address = "000000";
@@ -757,7 +757,7 @@ namespace WagoTagsExport
 		    
 		    foreach(Tag tag in Tags)
 		    {
-		      iAddress = tag.GetModbusOffset(_PlcModel,ref MemoryArea);
+		      iAddress = tag.GetModbusOffset(_PlcModel,ref ioType);
 		      
 		      
 		      if (iAddress >= 0)
@@ -769,7 +769,7 @@ namespace WagoTagsExport
 		                   else Type = "WordAddress";
 		       iAddress++;
 		       
-		       switch(MemoryArea)
+		       switch(ioType)
 		       {
 		       	case IOType.DigitalOut: iVarType = 0; break;
 		       	case IOType.DigitalIn: iVarType = 1; break;
